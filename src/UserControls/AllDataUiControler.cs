@@ -6,6 +6,7 @@ using aBasics.WpfBasics;
 using LiveCharts;
 using System.Windows.Media;
 using LiveCharts.Wpf;
+using LiveCharts.Definitions.Series;
 
 namespace LabradarView.UserControls
 {

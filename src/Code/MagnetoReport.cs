@@ -102,10 +102,8 @@ namespace LabradarView.Code
 								Notes = values[1];
 								break;
 							case "Min":
-								// Parsed with the current culture, unlike Avg and ES, which use a
-								// dot decimal separator.
-								StatsLowest = double.Parse(values[1]);
-								StatsHighest = double.Parse(values[3]);
+								StatsLowest = double.Parse(values[1], numberFormatProvider);
+								StatsHighest = double.Parse(values[3], numberFormatProvider);
 								break;
 							case "Avg":
 								StatsAverage = double.Parse(values[1], numberFormatProvider);

@@ -11,9 +11,9 @@ using LiveCharts.Definitions.Series;
 
 namespace LiveCharts
 {
-	public enum LegendLocation { None, Top, Bottom, Left, Right }
+	public enum LegendLocation { None, Right }
 
-	public enum TooltipSelectionMode { Auto, OnlySender, SharedXValues, SharedYValues, SharedXInSeries, SharedYInSeries }
+	public enum TooltipSelectionMode { OnlySender, SharedXValues }
 
 	public class SeriesCollection : ObservableCollection<ISeriesView>
 	{

@@ -3,6 +3,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -142,9 +143,7 @@ namespace LiveCharts.Wpf
 		protected override void OnInitialized(System.EventArgs e)
 		{
 			base.OnInitialized(e);
-			foreach (Axis axis in AxisX)
-				axis.SetBinding(DataContextProperty, new Binding(nameof(DataContext)) { Source = this });
-			foreach (Axis axis in AxisY)
+			foreach (Axis axis in AxisX.Concat(AxisY))
 				axis.SetBinding(DataContextProperty, new Binding(nameof(DataContext)) { Source = this });
 		}
 	}

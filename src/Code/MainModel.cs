@@ -82,18 +82,20 @@ namespace LabradarView.Code
 						// names and a parse failure only skips this file.
 						try
 						{
+							AbstractReport readReport;
 							if (isMagneto)
 							{
-								report = new MagnetoReport();
+								readReport = new MagnetoReport();
 							}
 							else
 							{
-								report = new LabReport();
+								readReport = new LabReport();
 							}
-							if (!report.ReadFileData(fileInfo.FullName))
+							if (!readReport.ReadFileData(fileInfo.FullName))
 							{
 								continue;
 							}
+							report = readReport;
 							report.CalcData();
 							// Y range uses the header statistics, not the recomputed ones.
 							if (report.StatsHighest > max)

@@ -192,8 +192,8 @@ namespace LabradarView.Code
 				}
 			}
 
-			// One active shot makes the divisor zero and the result NaN or infinity.
-			double variance = cumulative / (cnt - 1);
+			// A single active shot has no spread, so its deviation is 0 rather than 0 / 0.
+			double variance = cnt > 1 ? cumulative / (cnt - 1) : 0;
 			return Math.Sqrt(variance);
 		}
 

@@ -224,15 +224,15 @@ namespace LabradarView.Code
 			{
 				// Create Shot Selection String
 				string shotSelection = "";
-				foreach(var x in Shots)
+				foreach(var shot in Shots)
                 {
-					if (x.Active)
+					if (shot.Active)
                     {
 						if (!string.IsNullOrEmpty(shotSelection))
 						{
 							shotSelection += ",";
 						}
-						shotSelection += x.ShotNumber.ToString();
+						shotSelection += shot.ShotNumber.ToString();
 					}
                 }
 				// Save Shot Selection String
@@ -267,10 +267,10 @@ namespace LabradarView.Code
 					var nr = int.Parse(s);
 					// Numbers with no matching shot are ignored; a duplicate shot number would
 					// make SingleOrDefault throw.
-					var a = Shots.SingleOrDefault(x => x.ShotNumber == nr);
-					if (a != null)
+					var shot = Shots.SingleOrDefault(x => x.ShotNumber == nr);
+					if (shot != null)
 					{
-						a.Active = true;
+						shot.Active = true;
 					}
 				}
 				// Berechne alles neu

@@ -95,12 +95,12 @@ namespace LabradarView.Code
 							}
 						}
 
-						// Get Sing Track Values
+						// Get Single Track Values
 						string n = shot.ShotNumber.ToString().PadLeft(4, '0');
-						var sone = System.IO.Path.Combine(ReportFolder, "TRK", $"Shot{n} Track.csv");
-						if (File.Exists(sone))
+						var trackFilename = System.IO.Path.Combine(ReportFolder, "TRK", $"Shot{n} Track.csv");
+						if (File.Exists(trackFilename))
 						{
-							shot.AddTracks(sone);
+							shot.AddTracks(trackFilename);
 						}
 
 						try
@@ -111,8 +111,8 @@ namespace LabradarView.Code
 							// shot's time remains.
 							if (date.Contains("-"))
 							{
-								string[] da = date.Split(new char[] { '-' });
-								date = da[1] + "." + da[0] + "." + da[2];
+								string[] dateParts = date.Split(new char[] { '-' });
+								date = dateParts[1] + "." + dateParts[0] + "." + dateParts[2];
 							}
 
 							Captured = DateTime.Parse(date + " " + values[16]);
@@ -204,15 +204,15 @@ namespace LabradarView.Code
 				}
 				foreach (var track in shot.Tracks)
 				{
-					int test = (int)Math.Round(track.Velo + 10);
-					int testMin = (int)Math.Round(track.Velo - 20);
-					if (test > TrackMax)
+					int maxForTrack = (int)Math.Round(track.Velo + 10);
+					int minForTrack = (int)Math.Round(track.Velo - 20);
+					if (maxForTrack > TrackMax)
 					{
-						TrackMax = test;
+						TrackMax = maxForTrack;
 					}
-					if (testMin < TrackMin)
+					if (minForTrack < TrackMin)
 					{
-						TrackMin = testMin;
+						TrackMin = minForTrack;
 					}
 				}
 			}

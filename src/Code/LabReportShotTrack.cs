@@ -29,17 +29,17 @@ namespace LabradarView.Code
 				NumberDecimalSeparator = ".",
 				NumberGroupSeparator = ""
 			};
-			var tracks = line.Split(new char[] { sep });
-			Time = double.Parse(tracks[0], numberFormatProvider);
-			Velo = double.Parse(tracks[1], numberFormatProvider);
-			Dist = double.Parse(tracks[2], numberFormatProvider);
-			if (tracks[3].Contains("-"))
+			var values = line.Split(new char[] { sep });
+			Time = double.Parse(values[0], numberFormatProvider);
+			Velo = double.Parse(values[1], numberFormatProvider);
+			Dist = double.Parse(values[2], numberFormatProvider);
+			if (values[3].Contains("-"))
             {
 				SNR = 0;
             }
 			else
             {
-				SNR = double.Parse(tracks[3], numberFormatProvider);
+				SNR = double.Parse(values[3], numberFormatProvider);
 			}
 		}
 	}

@@ -333,13 +333,13 @@ namespace LabradarView.UserControls
             }
         }
 
-        private bool legA = false;
+        private bool legendActive = false;
         public bool LegendActive
         {
-            get { return legA; }
+            get { return legendActive; }
             set
             {
-                legA = value;
+                legendActive = value;
                 this.NotifyPropertyChanged();
             }
         }

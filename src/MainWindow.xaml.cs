@@ -74,9 +74,8 @@ namespace LabradarView
                 return;
 
             DirectoryInfo di = new DirectoryInfo(curFold);
-            DirectoryInfo[] diArr = di.GetDirectories();
-            foreach (DirectoryInfo ri in diArr)
-                this.cbb_folders.Items.Add(ri);
+            foreach (DirectoryInfo subFolder in di.GetDirectories())
+                this.cbb_folders.Items.Add(subFolder);
 
         }
 

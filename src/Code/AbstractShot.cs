@@ -41,7 +41,7 @@ namespace LabradarView.Code
 		public virtual ISeriesView GetTrackSeries(int distanceLimit, bool trackMode)
 		{
 			var cs = new ColumnSeries();
-			cs.Title = ShotNumber.ToString() ?? "";
+			cs.Title = ShotNumber.ToString();
 			cs.Fill = System.Windows.Media.Brushes.Transparent;
 			cs.StrokeThickness = 1;
 			cs.ColumnPadding = 10;

@@ -39,7 +39,7 @@ namespace LabradarView.Code
 			var trackData = GetTrackData(distanceLimit);
 
 			var cs = new LineSeries();
-			cs.Title = ShotNumber.ToString() ?? "";
+			cs.Title = ShotNumber.ToString();
 			cs.Fill = System.Windows.Media.Brushes.Transparent;
 			cs.LineSmoothness = 0.1;
 			cs.StrokeThickness = 1;

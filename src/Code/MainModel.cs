@@ -132,10 +132,8 @@ namespace LabradarView.Code
 				{
 					CurrentReport = AllReports[0];
 					// Rounded out to hundreds: max 873 gives 900, min 312 gives 250.
-					int calcX = (int)Math.Ceiling(max / 100);
-					MaxY = calcX * 100;
-					int calcM = (int)Math.Floor(min / 100);
-					MinY = calcM * 100 - 50;
+					MaxY = (int)Math.Ceiling(max / 100) * 100;
+					MinY = (int)Math.Floor(min / 100) * 100 - 50;
 				}
 			}
 			catch (Exception ex)

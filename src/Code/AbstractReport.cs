@@ -206,7 +206,7 @@ namespace LabradarView.Code
 		{
 			try
 			{
-				File.WriteAllText(Path.Combine(ReportFolder, "notes.txt"), Notes);
+				File.WriteAllText(Path.Combine(ReportFolder, MainModel.NOTES_FILE), Notes);
 			}
 			catch (Exception ex)
 			{
@@ -236,7 +236,7 @@ namespace LabradarView.Code
 					}
                 }
 				// Save Shot Selection String
-				File.WriteAllText(Path.Combine(ReportFolder, "shotSelection.txt"), shotSelection);
+				File.WriteAllText(Path.Combine(ReportFolder, MainModel.SHOT_SELECTION_FILE), shotSelection);
 			}
 			catch (Exception ex)
 			{
